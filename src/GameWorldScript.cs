@@ -122,6 +122,7 @@ public class GameWorldScript : MonoBehaviour {
 // Pick which tile we're going to use
 	
 	void RandomTile () {
+		tileTypeSel = Random.Range(0, tileTypes.Length);
 	}
 	
 // Put the tiles in key positions to surround the player's position

@@ -347,9 +347,9 @@ public class NPCactions : MonoBehaviour {
 					currentPosition = transform.position;
 					Vector3 target = actioner[i].transform.position;
 
-					// The offset plus the current position is used as the flee direction once it
-					// is normalised; z is dropped first so the object stays on its plane.
-					moveDirection = (currentPosition - target) + currentPosition;
+					// The flee direction points away from the actioner once it is normalised; z is
+					// dropped first so the object stays on its plane.
+					moveDirection = currentPosition - target;
 
                		moveDirection.z = 0;
 
@@ -447,9 +447,10 @@ public class NPCactions : MonoBehaviour {
 						
 					} else{
 					// With several alternatives the swap repeats forever, and InitializeAction is
-					// not called for the new action.
+					// called for each new action.
 					int changeAct = (int)(Random.value * alterAction.Length);
 					myAction[zeroIt] = alterAction[changeAct];
+					InitializeAction(zeroIt);
 					}
 
 					nextAct = Time.time + Random.Range(tilNextMin, tilNextMax);

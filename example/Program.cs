@@ -15,7 +15,12 @@ public static class Program {
 			Console.WriteLine("quit");
 			Environment.Exit(0);
 		};
-		Load(args.Length > 0 ? args[0] : "prototype");
+		try {
+			Load(args.Length > 0 ? args[0] : "prototype");
+		} catch (ArgumentException e) {
+			Console.WriteLine("error: " + e.Message);
+			return;
+		}
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			try {

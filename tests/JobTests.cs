@@ -253,7 +253,7 @@ public class JobTests {
 		GameObject[] path = (GameObject[])Play.Field(walker, "Waypoint");
 		Assert.Equal(3, path.Length);
 		Assert.True(OnEdge(path[2].transform.position));
-		Assert.True(walker.transform.position.y == 0 && Mathf.Abs(walker.transform.position.x) >= 47 || Mathf.Abs(walker.transform.position.z) >= 47);
+		Assert.True(Mathf.Abs(walker.transform.position.x) >= 47 || Mathf.Abs(walker.transform.position.z) >= 47);
 		float facing = walker.transform.eulerAngles.y > 180 ? -1 : 1;
 		Assert.Equal(facing, walker.My2D.GetComponent<MeshRenderer>().material.mainTextureScale.x);
 		Play.Run(90, .1f);

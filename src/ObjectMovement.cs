@@ -76,7 +76,7 @@ public Vector3 MoveDirection;
 		}
 
 
-		ChangeWaypoints();
+		target = Waypoint[CurrentWaypoint].transform.position;
 	}
 
 
@@ -101,7 +101,7 @@ public Vector3 MoveDirection;
 		Vector3 RandomEdgePoint = OriginalPos;
 		// 0 and 1 choose the min and max x edges, 2 and 3 the min and max z edges; only that one
 		// coordinate is moved.
-		int EdgeSelector = (int)(Random.value * 4);
+		int EdgeSelector = Random.Range(0, 4);
 		
 			if (EdgeSelector == 0){
 			RandomEdgePoint.x = EMS.ENV_MIN.x;
@@ -121,16 +121,19 @@ public Vector3 MoveDirection;
 	}
 
 	void ChangeWaypoints(){//this is run when the gameobject reaches a waypoint
-		// With one waypoint the index stays at 0, and when looping that waypoint is moved to a new
+		// A looping path with one waypoint keeps the index at 0 and moves that waypoint to a new
 		// random place.
-		if(Waypoint.Length > 1){
+		if(Waypoint.Length > 1 || !LoopWaypoints){
 			CurrentWaypoint ++;
 			if(CurrentWaypoint == Waypoint.Length){
 				if(LoopWaypoints){
 				CurrentWaypoint = 0;
 				} else{
-					// A path that does not loop ends by destroying the object at its last
-					// waypoint.
+					// A path that does not loop ends by destroying the object and its waypoints at
+					// its last waypoint.
+					for(int i = 0; i < Waypoint.Length; i++){
+						Destroy (Waypoint[i]);
+					}
 					Destroy (gameObject);
 					return;
 				}

@@ -440,6 +440,7 @@ public class NPCactions : MonoBehaviour {
 						
 						} else{
 								myAction[zeroIt] = previous;
+								InitializeAction(zeroIt);
 								doneChanging = true;
 							}
 							break;
@@ -448,14 +449,14 @@ public class NPCactions : MonoBehaviour {
 					} else{
 					// With several alternatives the swap repeats forever, and InitializeAction is
 					// called for each new action.
-					int changeAct = (int)(Random.value * alterAction.Length);
+					int changeAct = Random.Range(0, alterAction.Length);
 					myAction[zeroIt] = alterAction[changeAct];
 					InitializeAction(zeroIt);
 					}
 
 					nextAct = Time.time + Random.Range(tilNextMin, tilNextMax);
 					if(animation.Length > 0){
-						int changeImg = (int)(Random.value * animation.Length);
+						int changeImg = Random.Range(0, animation.Length);
 						anim.Play(animation[changeImg]);
 					}
 				}
@@ -514,8 +515,7 @@ public class NPCactions : MonoBehaviour {
 		if(getHit){//if I'm able to get hit and someone gets me - by popping a bubble
 				if(MyCollection.objTag == null || other.gameObject.tag == MyCollection.objTag){//there are choices to be made
 					
-				// Random.value can be exactly 1, which would make this index hitAction.Length.
-				int ranAct = (int)(Random.value * hitAction.Length);
+				int ranAct = Random.Range(0, hitAction.Length);
 				
 				if(hitAction[ranAct] == ActionType.collector){
 
@@ -571,12 +571,14 @@ public class NPCactions : MonoBehaviour {
 						}
 						}
 					} else{//this could be a problem because if you have an alter action it only takes the first alter action
-					// Any other action replaces slot hitReplace and targets whatever touched this
-					// object.
+					// Any other action replaces slot hitReplace, targets whatever touched this object
+					// and starts from its first step.
 					myAction[hitReplace] = hitAction[ranAct];//I want to replace a certain numbered action type
 					//if I change this to change the first one only, then I can allow only one action type at a time
 					//so in these cases this should  be the only line of code for this
 					actioner[hitReplace] = other.gameObject.transform;
+					state[hitReplace] = 0;
+					InitializeAction(hitReplace);
 					}
 				}
 			

@@ -23,8 +23,7 @@ public ChooseSound MyChoiceMethod;
 		switch(MyChoiceMethod){
 		//I'm pretty sure if there's only one sound it won't run here
 		case ChooseSound.Random:
-			// Random.value can be exactly 1, which would make this index MySounds.Length.
-			SoundClipSelect = (int)(Random.value* MySounds.Length);
+			SoundClipSelect = Random.Range(0, MySounds.Length);
 			break;
 		case ChooseSound.Sequential:
 			// Starts at 0, so the first sequential pick is the second clip.

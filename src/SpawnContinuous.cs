@@ -19,8 +19,7 @@ public class SpawnContinuous : SpawnMain {
 		if(Time.time > NextSpawn){
 			int SpawnSelect;
 			if(SpawnObj.Length > 1){
-				// Random.value can be exactly 1, which would make this index SpawnObj.Length.
-				SpawnSelect = (int)(Random.value * SpawnObj.Length);
+				SpawnSelect = Random.Range(0, SpawnObj.Length);
 			} else{
 				SpawnSelect = 0;
 			}

@@ -150,6 +150,9 @@ public class JobTests {
 		Play.Npc("Grower", 50, 50);
 		Play.Npc("Grower", 50, 50);
 		NPCactions randomized = Play.Npc("Grower", 80, 50), clonee = Play.Npc("Grower", 110, 50), target = Play.Npc("Grower", 140, 50);
+		NPCactions fading = Play.Npc("Hitter", 170, 50);
+		fading.hitAction = new[] { Act.fadeInAndOut };
+		Play.Npc("Grower", 170, 50);
 		Play.Run(Play.Frame);
 		Transform[] collected = collector.transform.Cast<Transform>().ToArray();
 		Assert.Equal(2, collected.Length);
@@ -162,6 +165,8 @@ public class JobTests {
 		Assert.Single(Engine.objects, g => g.name == "Grower(Clone)" && Near(g.transform.position, cloner.transform.position));
 		Assert.Equal(Act.follow, hitter.myAction[0]);
 		Assert.Same(target.transform, hitter.actioner[0]);
+		Play.Run(.5f);
+		Assert.InRange(fading.GetComponent<SpriteRenderer>().color.a, .3f, .7f);
 	}
 
 	[Fact]
@@ -249,7 +254,10 @@ public class JobTests {
 		Play.Load("SunPrototype");
 		Play.Get<EnvironmentMainScript>("EnvironmentMain").EndTime = 1000;
 		ObjectMovement walker = Program.Spawn("Walker", Vector3.zero).GetComponent<ObjectMovement>();
+		Play.Prefab<ObjectMovement>("Walker").NumWpt = 1;
+		ObjectMovement alone = Program.Spawn("Walker", Vector3.zero).GetComponent<ObjectMovement>();
 		Play.Run(.5f, .1f);
+		Assert.True(alone);
 		GameObject[] path = (GameObject[])Play.Field(walker, "Waypoint");
 		Assert.Equal(3, path.Length);
 		Assert.True(OnEdge(path[2].transform.position));
@@ -257,7 +265,7 @@ public class JobTests {
 		float facing = walker.transform.eulerAngles.y > 180 ? -1 : 1;
 		Assert.Equal(facing, walker.My2D.GetComponent<MeshRenderer>().material.mainTextureScale.x);
 		Play.Run(90, .1f);
-		Assert.False(walker);
+		Assert.False(walker || alone);
 	}
 
 	[Fact]

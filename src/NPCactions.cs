@@ -189,7 +189,7 @@ public class NPCactions : MonoBehaviour {
 
 
 	/// <summary>
-	/// Sets up slot i for its action type; it is called again whenever changeMind swaps a slot, so
+	/// Sets up slot i for its action type; it is called again whenever changeMind or a hit swaps a slot, so
 	/// every case has to be safe to run more than once.
 	/// </summary>
 	void InitializeAction(int i){

@@ -36,7 +36,7 @@ public Vector3 MoveDirection;
 
 	// Use this for initialization
 	void Awake () {
-			// Sized in Awake from the inspector value; a NumWpt of zero leaves ChangeWaypoints
+			// Sized in Awake from the inspector value; a NumWpt of zero leaves Start
 			// with no waypoint to index.
 			Waypoint = new GameObject[NumWpt];
 	WaypointPrefab = Resources.Load("Waypoint", typeof(GameObject)) as GameObject;

@@ -56,16 +56,13 @@ public class GameWorldScript : MonoBehaviour {
 				tileTypeSel = 0;
 			}
 
-			myTile[i] = Instantiate(tileTypes[tileTypeSel], myTilePos[i], transform.rotation) as Transform;
+			myTile[i] = Instantiate(tileTypes[tileTypeSel], myTilePos[i], transform.rotation);
 			myTile[i].parent = gameObject.transform;
 			AddObjects (myTilePos[i], MAX_OBJECTS, MIN_OBJECTS);
 		}
 	}
 
 	void Update () {
-
-	// Get Delta
-		float myDelta = Time.deltaTime;
 
 	// If player hits the mouse button, find what was hit
 		
@@ -171,13 +168,13 @@ public class GameWorldScript : MonoBehaviour {
 		for (int i=0; i < objectCount; i++) {
 			
 			// The int overload excludes its upper bound, so the index stays below NPC_TYPE.Length.
-			int NPC_CHOICE = (int)Mathf.Round((float)Random.Range(0,NPC_TYPE.Length));
+			int NPC_CHOICE = Random.Range(0,NPC_TYPE.Length);
 
             float tileX = Random.Range(xLeft, xRight);
             float tileY = Random.Range(yBottom, yUpper);
             Vector3 location = new Vector3(tileX, tileY, 0);
 			
-            Transform objectOnTile = Instantiate(NPC_TYPE[NPC_CHOICE], location, transform.rotation) as Transform;
+            Transform objectOnTile = Instantiate(NPC_TYPE[NPC_CHOICE], location, transform.rotation);
             objectOnTile.transform.parent = NPCholder;
 
 		}

@@ -390,7 +390,7 @@ public class NPCactions : MonoBehaviour {
 					}
 					break;
 				case 2:
-					Transform baby = Instantiate(actioner[i], transform.position, transform.rotation) as Transform;
+					Transform baby = Instantiate(actioner[i], transform.position, transform.rotation);
 					// The child copies the parent's current scale and is placed under the "NPCs"
 					// object.
 					baby.transform.localScale = transform.localScale;

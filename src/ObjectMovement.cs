@@ -70,7 +70,7 @@ public Vector3 MoveDirection;
 				newWptPos = PointAlongEdge(newWptPos);
 			}
 
-			Waypoint[i] = Instantiate(WaypointPrefab, newWptPos, transform.rotation) as GameObject;
+			Waypoint[i] = Instantiate(WaypointPrefab, newWptPos, transform.rotation);
 
 			Waypoint[i].transform.parent = GameObject.Find("WaypointsFolder").transform;
 		}

@@ -15,7 +15,7 @@ public class SpawnMain : MonoBehaviour {
 
 	protected void SpawnObjects(Transform MyObj, bool Grounded, GameObject Folder) {
 		Vector3 RandomSpawn = RandomLocation(Grounded);
-		Transform SpawnedStuff = (Transform)Instantiate(MyObj, RandomSpawn, transform.rotation);
+		Transform SpawnedStuff = Instantiate(MyObj, RandomSpawn, transform.rotation);
 		SpawnedStuff.parent = Folder.gameObject.transform;
 	}
 

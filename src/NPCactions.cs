@@ -551,16 +551,16 @@ public class NPCactions : MonoBehaviour {
 						
 					}
 					} else if(hitAction[ranAct] == ActionType.randomizer){
-						NPCactions getComponent = other.gameObject.GetComponent<NPCactions>();
+						NPCactions otherActions = other.gameObject.GetComponent<NPCactions>();
 						// Each field gets its own draw from randomRange (default -20 to 20), so a
 						// speed or time can come out negative.
-						getComponent.moveSpeed = Random.Range(randomRange.x, randomRange.y);
-						getComponent.turnSpeed = Random.Range(randomRange.x, randomRange.y);
-						getComponent.transitionSpeed = Random.Range(randomRange.x, randomRange.y);
-						getComponent.timeAppear = Random.Range(randomRange.x, randomRange.y);
-						getComponent.MySpinning.spinSpeed = Random.Range(randomRange.x, randomRange.y) * 5;
-						getComponent.scaleRange.x = Random.Range(randomRange.x, randomRange.y);
-						getComponent.scaleRange.y = Random.Range(randomRange.x, randomRange.y);
+						otherActions.moveSpeed = Random.Range(randomRange.x, randomRange.y);
+						otherActions.turnSpeed = Random.Range(randomRange.x, randomRange.y);
+						otherActions.transitionSpeed = Random.Range(randomRange.x, randomRange.y);
+						otherActions.timeAppear = Random.Range(randomRange.x, randomRange.y);
+						otherActions.MySpinning.spinSpeed = Random.Range(randomRange.x, randomRange.y) * 5;
+						otherActions.scaleRange.x = Random.Range(randomRange.x, randomRange.y);
+						otherActions.scaleRange.y = Random.Range(randomRange.x, randomRange.y);
 
 					} else if(hitAction[ranAct] == ActionType.cloner){
 						if(numClones > 0){//of this is a limited power of 10, as many times as you get hit

@@ -158,9 +158,9 @@ public Vector3 MoveDirection;
 	void UpdateAnimationDirection(){
 		
 		AnimationDirection amDirec;
-		Vector3 GameTransform = transform.eulerAngles;
+		Vector3 CurrentRotation = transform.eulerAngles;
 		// A y rotation over 180 degrees counts as facing left.
-		if(GameTransform.y > 180){
+		if(CurrentRotation.y > 180){
 			amDirec = AnimationDirection.Left;
 		}else {
 			amDirec = AnimationDirection.Right;

@@ -50,9 +50,7 @@ public ChooseSound MyChoiceMethod;
 			}
 	}
 
-	public void RandomPitch(float PitchMAX, float PitchMIN){
-		// Random.Range takes its bounds in either order, so the swapped parameter names do not
-		// change the result.
+	public void RandomPitch(float PitchMIN, float PitchMAX){
 		float RandPitch = Random.Range(PitchMIN, PitchMAX);
 		MySource.pitch = RandPitch;
 	}
